@@ -33,9 +33,7 @@ namespace API_Digit_Task
                 
                 // performs text replacements
                 scheming = file.Replace(Path, NewPath);
-                // Replace swaps every occurrence of the extension text, not only the final one, so
-                // a name like "a.csv.csv" gets the tag inserted twice.
-                scheming = scheming.Replace(extension, tag + extension);
+                scheming = scheming.Substring(0, scheming.Length - extension.Length) + tag + extension;
                 
                
                 //stream reader and writer, reader contains original files, writer will contain the new edited output
