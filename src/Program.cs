@@ -41,7 +41,7 @@ namespace API_Digit_Task
                 using (StreamWriter writer = new StreamWriter(scheming))
                 {
                     // Delimiter opens the file a second time while reader is still open; an empty
-                    // file gives a null first line and Split then throws.
+                    // file has no first line and gets no delimiter.
                     var delimiter = Delimiter(file, MyDelimiters);
 
                     //Should find files with naming pattern, AND MAKE EDITS OTHERWISE SKIPPED
@@ -61,9 +61,10 @@ namespace API_Digit_Task
                                 for (int i = 7; i <= columns.Length - 1; i++)
                                 {
                                     // Convert.ToDecimal parses with the current culture, so "1,5"
-                                    // or an empty field may throw or change value; "F2" gives e.g.
+                                    // may change value; an empty or text field is left; "F2" gives e.g.
                                     // 3.14159 -> "3.14".
-                                    columns[i] = Convert.ToDecimal(columns[i]).ToString("F2"); //Formats record
+                                    if (decimal.TryParse(columns[i], out _))
+                                        columns[i] = Convert.ToDecimal(columns[i]).ToString("F2"); //Formats record
                                 }
                                 pricing = String.Join(Convert.ToString(delimiter), columns); //Combines reformated columns
                             }
@@ -82,10 +83,11 @@ namespace API_Digit_Task
                             {
                                 string[] columns = pricing.Split(delimiter);
                                 // Only columns 7 and 8 are rounded, so a row with fewer than nine
-                                // columns throws IndexOutOfRangeException.
+                                // columns has only those it holds rounded.
                                 for (int i = 7; i <= 8; i++)
                                 {
-                                    columns[i] = Convert.ToDecimal(columns[i]).ToString("F2");
+                                    if (i < columns.Length && decimal.TryParse(columns[i], out _))
+                                        columns[i] = Convert.ToDecimal(columns[i]).ToString("F2");
                                 }
                                 pricing = String.Join(Convert.ToString(delimiter), columns);
                             }
@@ -103,8 +105,9 @@ namespace API_Digit_Task
                             else
                             {
                                 string[] columns = pricing.Split(delimiter);
-                                // A row with fewer than four columns throws here.
-                                columns[3] = Convert.ToDecimal(columns[3]).ToString("F2");
+                                // A row with fewer than four columns gets no edit.
+                                if (columns.Length > 3 && decimal.TryParse(columns[3], out _))
+                                    columns[3] = Convert.ToDecimal(columns[3]).ToString("F2");
                                 pricing = String.Join(Convert.ToString(delimiter), columns);
                             }
                             writer.WriteLine(pricing.ToString());
@@ -121,7 +124,8 @@ namespace API_Digit_Task
                             else
                             {
                                 string[] columns = pricing.Split(delimiter);
-                                columns[3] = Convert.ToDecimal(columns[3]).ToString("F2");
+                                if (columns.Length > 3 && decimal.TryParse(columns[3], out _))
+                                    columns[3] = Convert.ToDecimal(columns[3]).ToString("F2");
                                 pricing = String.Join(Convert.ToString(delimiter), columns);
                             }
                             writer.WriteLine(pricing.ToString());
@@ -142,6 +146,8 @@ namespace API_Digit_Task
                 using (StreamReader reader = new StreamReader(FileName))
                 {
                     string firstLine = reader.ReadLine();
+                    if (firstLine == null)
+                        break;
                     char Delim = Delimiters[i];
                     var splitLine = firstLine.Split(Delim);
 
@@ -154,7 +160,7 @@ namespace API_Digit_Task
             Console.WriteLine("Delimiter not found.");
 
             // A '\0' return splits no line, so the whole row becomes one column and the index
-            // reads in the callers fail.
+            // reads in the callers leave it unedited.
             return '\0';
         }
     }
