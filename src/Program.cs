@@ -45,7 +45,7 @@ namespace API_Digit_Task
                     var delimiter = Delimiter(file, MyDelimiters);
 
                     //Should find files with naming pattern, AND MAKE EDITS OTHERWISE SKIPPED
-                    if (file.Contains("IDP"))
+                    if (System.IO.Path.GetFileName(file).Contains("IDP"))
                     {
                         // Every line is written out, edited or not; only the first line of each
                         // file is left untouched as the header.
@@ -73,7 +73,7 @@ namespace API_Digit_Task
                         HeaderSkip = true;
                     }
                     //Should find files with naming pattern, AND MAKE EDITS OTHERWISE SKIPPED
-                    else if (file.Contains("HIST"))
+                    else if (System.IO.Path.GetFileName(file).Contains("HIST"))
                     {
                         while ((pricing = reader.ReadLine()) != null)
                         {
@@ -96,7 +96,7 @@ namespace API_Digit_Task
                         HeaderSkip = true;
                     }
                     //Should find files with naming pattern, AND MAKE EDITS OTHERWISE SKIPPED
-                    else if (file.Contains("HIT"))
+                    else if (System.IO.Path.GetFileName(file).Contains("HIT"))
                     {
                         while ((pricing = reader.ReadLine()) != null)
                         {
@@ -115,7 +115,7 @@ namespace API_Digit_Task
                         HeaderSkip = true;
                     }
                     //Should find files with naming pattern, AND MAKE EDITS OTHERWISE SKIPPED
-                    else if (file.Contains("DIST"))
+                    else if (System.IO.Path.GetFileName(file).Contains("DIST"))
                     {
                         while ((pricing = reader.ReadLine()) != null)
                         {
