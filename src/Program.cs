@@ -7,8 +7,8 @@ namespace API_Digit_Task
     {
         static void Main(string[] args)
         {
-            string scheming;
-            string pricing;
+            string newFile;
+            string line;
             // HeaderSkip is shared across all files, so each branch must set it back to true after
             // its loop or the next file's header would be rounded.
             bool HeaderSkip = true;
@@ -32,13 +32,13 @@ namespace API_Digit_Task
                 string extension = System.IO.Path.GetExtension(file);
                 
                 // performs text replacements
-                scheming = file.Replace(Path, NewPath);
-                scheming = scheming.Substring(0, scheming.Length - extension.Length) + tag + extension;
+                newFile = file.Replace(Path, NewPath);
+                newFile = newFile.Substring(0, newFile.Length - extension.Length) + tag + extension;
                 
                
                 //stream reader and writer, reader contains original files, writer will contain the new edited output
                 using (StreamReader reader = new StreamReader(file))
-                using (StreamWriter writer = new StreamWriter(scheming))
+                using (StreamWriter writer = new StreamWriter(newFile))
                 {
                     // Delimiter opens the file a second time while reader is still open; an empty
                     // file has no first line and gets no delimiter.
@@ -49,13 +49,13 @@ namespace API_Digit_Task
                     {
                         // Every line is written out, edited or not; only the first line of each
                         // file is left untouched as the header.
-                        while ((pricing = reader.ReadLine()) != null)
+                        while ((line = reader.ReadLine()) != null)
                         {
                             if (HeaderSkip)
                                 HeaderSkip = false;
                             else
                             {
-                                string[] columns = pricing.Split(delimiter);
+                                string[] columns = line.Split(delimiter);
                                 // Columns 7 through the last are rounded; a row with fewer than
                                 // eight columns gets no edit.
                                 for (int i = 7; i <= columns.Length - 1; i++)
@@ -66,22 +66,22 @@ namespace API_Digit_Task
                                     if (decimal.TryParse(columns[i], out _))
                                         columns[i] = Convert.ToDecimal(columns[i]).ToString("F2"); //Formats record
                                 }
-                                pricing = String.Join(Convert.ToString(delimiter), columns); //Combines reformated columns
+                                line = String.Join(Convert.ToString(delimiter), columns); //Combines reformated columns
                             }
-                            writer.WriteLine(pricing.ToString());
+                            writer.WriteLine(line.ToString());
                         }
                         HeaderSkip = true;
                     }
                     //Should find files with naming pattern, AND MAKE EDITS OTHERWISE SKIPPED
                     else if (System.IO.Path.GetFileName(file).Contains("HIST"))
                     {
-                        while ((pricing = reader.ReadLine()) != null)
+                        while ((line = reader.ReadLine()) != null)
                         {
                             if (HeaderSkip)
                                 HeaderSkip = false;
                             else
                             {
-                                string[] columns = pricing.Split(delimiter);
+                                string[] columns = line.Split(delimiter);
                                 // Only columns 7 and 8 are rounded, so a row with fewer than nine
                                 // columns has only those it holds rounded.
                                 for (int i = 7; i <= 8; i++)
@@ -89,46 +89,46 @@ namespace API_Digit_Task
                                     if (i < columns.Length && decimal.TryParse(columns[i], out _))
                                         columns[i] = Convert.ToDecimal(columns[i]).ToString("F2");
                                 }
-                                pricing = String.Join(Convert.ToString(delimiter), columns);
+                                line = String.Join(Convert.ToString(delimiter), columns);
                             }
-                            writer.WriteLine(pricing.ToString());
+                            writer.WriteLine(line.ToString());
                         }
                         HeaderSkip = true;
                     }
                     //Should find files with naming pattern, AND MAKE EDITS OTHERWISE SKIPPED
                     else if (System.IO.Path.GetFileName(file).Contains("HIT"))
                     {
-                        while ((pricing = reader.ReadLine()) != null)
+                        while ((line = reader.ReadLine()) != null)
                         {
                             if (HeaderSkip)
                                 HeaderSkip = false;
                             else
                             {
-                                string[] columns = pricing.Split(delimiter);
+                                string[] columns = line.Split(delimiter);
                                 // A row with fewer than four columns gets no edit.
                                 if (columns.Length > 3 && decimal.TryParse(columns[3], out _))
                                     columns[3] = Convert.ToDecimal(columns[3]).ToString("F2");
-                                pricing = String.Join(Convert.ToString(delimiter), columns);
+                                line = String.Join(Convert.ToString(delimiter), columns);
                             }
-                            writer.WriteLine(pricing.ToString());
+                            writer.WriteLine(line.ToString());
                         }
                         HeaderSkip = true;
                     }
                     //Should find files with naming pattern, AND MAKE EDITS OTHERWISE SKIPPED
                     else if (System.IO.Path.GetFileName(file).Contains("DIST"))
                     {
-                        while ((pricing = reader.ReadLine()) != null)
+                        while ((line = reader.ReadLine()) != null)
                         {
                             if (HeaderSkip)
                                 HeaderSkip = false;
                             else
                             {
-                                string[] columns = pricing.Split(delimiter);
+                                string[] columns = line.Split(delimiter);
                                 if (columns.Length > 3 && decimal.TryParse(columns[3], out _))
                                     columns[3] = Convert.ToDecimal(columns[3]).ToString("F2");
-                                pricing = String.Join(Convert.ToString(delimiter), columns);
+                                line = String.Join(Convert.ToString(delimiter), columns);
                             }
-                            writer.WriteLine(pricing.ToString());
+                            writer.WriteLine(line.ToString());
                         }
                         HeaderSkip = true;
                     }
